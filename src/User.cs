@@ -109,19 +109,19 @@ public class User {
 			sumScore = season.GetScore(6);
 			// While matches remain, the season stays open and the league is not changed.
 			if(season.GetMatchID()!=-1)
-				result = ResultType.notPlayed;
+				result = ResultType.Playing;
 			else if(sumScore>=15)
 			{
 				if(leagueID ==1)
 				{
 					playing =false;
-					result = ResultType.won;
+					result = ResultType.Champion;
 				}
 				else
 				{
 					leagueID--;
 					playing=false;
-					result = ResultType.promotion;
+					result = ResultType.Promotion;
 				}
 			}
 			else if(sumScore>=12)
@@ -129,7 +129,7 @@ public class User {
 				if(leagueID ==1)
 				{
 					playing = false;
-					result =ResultType.draw;
+					result =ResultType.StandBy;
 				}
 				else
 				{
@@ -137,26 +137,26 @@ public class User {
 					// reuses oppID[0] and oppID[1].
 					season.secondtry=true;
 					season.ResetMatchID();
-					result =ResultType.secondTry;
+					result =ResultType.SecondTry;
 				}
 			}
 			else if(sumScore>=8)
 			{
 				playing=false;
-				result=ResultType.draw;
+				result=ResultType.StandBy;
 			}
 			else
 			{
 				if(leagueID==3)
 				{
 					playing=false;
-					result=ResultType.lost;
+					result=ResultType.LuckyToBeInMinorLeague;
 				}
 				else
 				{
 					playing=false;
 					leagueID++;
-					result=ResultType.relegation;
+					result=ResultType.Demotion;
 				}
 			}
 		}
@@ -166,25 +166,25 @@ public class User {
 			// to go up.
 			sumScore= season.GetScore(2);
 			if(season.GetMatchID()!=-1)
-				result = ResultType.notPlayed;
+				result = ResultType.Playing;
 			else if(sumScore>=4)
 			{
 				if(leagueID ==1)
 				{
 					playing = false;
-					result=ResultType.won;
+					result=ResultType.Champion;
 				}
 				else
 				{
 					playing = false;
 					leagueID--;
-					result=ResultType.promotion;
+					result=ResultType.Promotion;
 				}
 			}
 			else
 			{
 				playing = false;
-				result = ResultType.draw;
+				result = ResultType.StandBy;
 			}
 		}
 		return result;
@@ -250,14 +250,14 @@ public class Season
 		else
 		{
 			targetId = teamID;
-			// League 3 has five teams, so one more team is left out and three opponents remain.
-			if(leagueID ==3)
-			{
-				secondTargetId = targetId;
-				while(secondTargetId == targetId)
-					secondTargetId = UnityEngine.Random.Range(firstTm, lastTm+1);
+		}
+		// League 3 has five teams, so one more team is left out and three opponents remain.
+		if(leagueID ==3)
+		{
+			secondTargetId = targetId;
+			while(secondTargetId == targetId)
+				secondTargetId = UnityEngine.Random.Range(firstTm, lastTm+1);
 
-			}
 		}
 		int count = 0;
 		int n=firstTm;
@@ -312,6 +312,28 @@ public class Season
 			result+= fullScores[counter]+"*";
 		}
 		return result;
+	}
+
+	/// <summary>
+	/// Reads back the five parts GetSeasonData writes, in the order User passes them.
+	/// </summary>
+	public virtual void LoadGame(string opp, string score, string match, string shownScores, string secondTry)
+	{
+		int counter;
+		for(counter =0;counter<6;counter++)
+		{
+			// Letters A to C stand for ids 10 to 12.
+			if(opp[counter]>='A')
+				oppID[counter]= opp[counter]-'A'+10;
+			else
+				oppID[counter]= opp[counter]-'0';
+			scores[counter]= score[counter]-'0';
+		}
+		matchID = int.Parse(match);
+		secondtry = bool.Parse(secondTry);
+		string[] shown = shownScores.Split("*"[0]);
+		for(counter =0;counter<6;counter++)
+			fullScores[counter]= shown[counter];
 	}
 
 	public virtual int GetScore(int n)

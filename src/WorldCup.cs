@@ -270,9 +270,12 @@ public class WorldCup
 		if(cur_day < 6)
 			RefillDayScore(a,b,myWCTeamId,gameDay[cur_day]);
 		cur_day++;
-		// After five pool days, the top two of each pool decide the semifinals.
+		// After five pool days, the top two of each pool's final table decide the semifinals.
 		if(cur_day == 5)
+		{
+			SortTeam();
 			cur_status = tmpWc.EvaluateResult();
+		}
 
 		else if(cur_day == 6)
 		{

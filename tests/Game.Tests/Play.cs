@@ -1,0 +1,69 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+// Starts the game as the example does, with a fresh prefs file, and plays host commands.
+public sealed class Play : IDisposable
+{
+	public readonly StringWriter Log = new StringWriter();
+	readonly string prefs = Path.GetTempFileName();
+
+	public Play(int seed = 1)
+	{
+		Host.PrefsFile = prefs;
+		Restart(seed);
+	}
+
+	// A new run of the program on the same prefs file.
+	public void Restart(int seed = 1)
+	{
+		Host.Reset();
+		Host.Output = Log;
+		UnityEngine.Random.seed = seed;
+		Scenes.Install();
+		Host.Load("GameGUI");
+		Host.Frame();
+	}
+
+	public void Run(params string[] lines)
+	{
+		foreach (string line in lines) Program.Run(line);
+	}
+
+	public bool Shows(string text) { return Host.LastGui.Exists(e => e.text == text); }
+	public bool Logged(string text) { return Log.ToString().Contains(text); }
+	public GameObject Find(string name) { return GameObject.Find(name); }
+	public CenterControll CC { get { return Find("Control Center").GetComponent<CenterControll>(); } }
+	public PlayTimeGUI Clock { get { return Find("Control Center").GetComponent<PlayTimeGUI>(); } }
+	public GameManager Manager { get { return Find("GameManager").GetComponent<GameManager>(); } }
+	public SharedVariables Messenger { get { return Find("FHGMessanger").GetComponent<SharedVariables>(); } }
+	public GameObject Ball { get { return Find("Ball"); } }
+	public GameObject Holder { get { return Ball.transform.parent ? Ball.transform.parent.root.gameObject : null; } }
+
+	// Runs frames until the condition holds, at most the given seconds of game time.
+	public bool Until(Func<bool> condition, float seconds)
+	{
+		for (int i = 0; i < seconds / Host.deltaTime; i++)
+		{
+			if (condition()) return true;
+			Host.Frame();
+		}
+		return condition();
+	}
+
+	// From the profile screen to a friendly's kick-off.
+	public void Friendly(string team, string opponent, string formation = "2-2-1")
+	{
+		Run("click DefaultPlayer", "click Friendly", "click " + team, "click " + opponent, "click " + formation, "click Play", "wait 1.1");
+		Host.Frame();
+	}
+
+	public void Dispose()
+	{
+		Host.Output = Console.Out;
+		File.Delete(prefs);
+	}
+}
