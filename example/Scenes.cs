@@ -12,6 +12,11 @@ public static class Scenes
 	{
 		Host.SceneNames = Names;
 		Host.BuildScene = Build;
+		// The project's script execution order: the ball and the team's AI run before
+		// CenterControll, so a team-mate who gets the ball takes the user's control (PlayerAI)
+		// before CenterControll records the new holder.
+		Host.ExecutionOrder[typeof(BallPhysics)] = -2;
+		Host.ExecutionOrder[typeof(PlayerAI)] = -1;
 	}
 
 	static void Build(string name)

@@ -190,10 +190,12 @@ public class MainMenu:MonoBehaviour{
 	/// </summary>
 	private bool FormationButtons(){
 		string[] names = {"2-2-1", "2-1-2", "1-2-2"};
+		Rect r = Row(8);
+		r.x += w*0.38f;
+		GUI.Label(r, "Formation "+names[(int)formation]);
 		for(int i=0;i<3;i++){
-			Rect r = Row(9+i);
-			r.x += w*0.38f;
-			if(GUI.Button(r, (formation == (PlayFormation)i ? "* " : string.Empty)+names[i]))
+			r.y += h*0.055f;
+			if(GUI.Button(r, names[i]))
 				formation = (PlayFormation)i;
 		}
 		Rect play = Row(12);

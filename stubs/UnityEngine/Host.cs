@@ -5,6 +5,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 
 namespace UnityEngine
@@ -24,6 +25,8 @@ namespace UnityEngine
 		public static TextWriter Output = Console.Out;
 		public static readonly List<string> Errors = new List<string>();
 		public static string PrefsFile = "playerprefs.txt";
+		// Unity's Script Execution Order setting: lower runs first; unlisted scripts run at 0.
+		public static readonly Dictionary<Type, int> ExecutionOrder = new Dictionary<Type, int>();
 
 		// Input for the coming frame, set by the host.
 		public static readonly HashSet<string> Keys = new HashSet<string>();
@@ -250,6 +253,7 @@ namespace UnityEngine
 						if (c is Rigidbody) bodies.Add((Rigidbody)c);
 						if (c is Collider && ((Collider)c).isTrigger) triggers.Add((Collider)c);
 					}
+				behaviours = behaviours.OrderBy(b => { int order; ExecutionOrder.TryGetValue(b.GetType(), out order); return order; }).ToList();
 			}
 			return behaviours;
 		}
