@@ -249,14 +249,23 @@ namespace UnityEngine
 		public static Color white { get { return new Color(1, 1, 1, 1); } }
 	}
 
+	// A splitmix64 sequence, so that nearby seeds give unrelated draws.
 	public static class Random
 	{
-		static System.Random generator = new System.Random();
+		static ulong state = (ulong)DateTime.Now.Ticks;
 
-		public static int seed { set { generator = new System.Random(value); } }
+		public static int seed { set { state = (ulong)value; } }
+
+		static double Next()
+		{
+			ulong z = state += 0x9E3779B97F4A7C15UL;
+			z = (z ^ (z >> 30)) * 0xBF58476D1CE4E5B9UL;
+			z = (z ^ (z >> 27)) * 0x94D049BB133111EBUL;
+			return ((z ^ (z >> 31)) >> 11) * (1.0 / (1UL << 53));
+		}
 
 		// The int form excludes max; the float form includes it.
-		public static int Range(int min, int max) { return max <= min ? min : generator.Next(min, max); }
-		public static float Range(float min, float max) { return min + (float)generator.NextDouble() * (max - min); }
+		public static int Range(int min, int max) { return max <= min ? min : min + (int)(Next() * (max - min)); }
+		public static float Range(float min, float max) { return min + (float)Next() * (max - min); }
 	}
 }

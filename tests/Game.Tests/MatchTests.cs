@@ -35,9 +35,7 @@ public class MatchTests
 	{
 		using (Play play = new Play(1))
 		{
-			play.Friendly("Germany", "Malaysia");
-			// The opponents kick off; a team-mate who wins the ball takes the user's control.
-			Assert.True(play.Until(() => play.Holder && play.Holder == play.CC.GetPlayerInControl(), 10));
+			play.UserOnTheBall("Malaysia");
 			BallPhysics ball = play.Ball.GetComponent<BallPhysics>();
 			play.Run("key x");
 			Assert.True(ball.GetDribbleState());
@@ -68,17 +66,15 @@ public class MatchTests
 		using (Play play = new Play(1))
 		{
 			play.Run("click DefaultPlayer", "click Easy Control: Off");
-			play.Friendly("Germany", "Malaysia");
+			play.UserOnTheBall("Malaysia");
 			Assert.True(play.CC.messanger.easyControll);
-			play.Run("wait 2.5");
-			Assert.True(play.Shows("soft_tackle") && play.Shows("pause"));
-			Assert.False(play.Shows("hard_tackle") || play.Shows("switch") || play.Shows("dribble"));
-			Assert.True(play.Until(() => play.Holder && play.Holder == play.CC.GetPlayerInControl(), 10));
-			Host.Frame();
 			Assert.True(play.Shows("pass"));
 			Assert.False(play.Shows("shoot"));
 			play.Run("click pass", "wait 0.3");
 			Assert.True(play.Logged("sound: ball_pass"));
+			play.Run("wait 0.5");
+			Assert.True(play.Shows("soft_tackle") && play.Shows("pause"));
+			Assert.False(play.Shows("hard_tackle") || play.Shows("switch") || play.Shows("dribble"));
 		}
 	}
 
@@ -133,18 +129,14 @@ public class MatchTests
 	{
 		using (Play play = new Play(1))
 		{
-			play.Friendly("Germany", "Malaysia");
-			Assert.True(play.Until(() => play.Holder && play.Holder == play.CC.GetPlayerInControl(), 10));
-			Host.Frame();
-			play.Run("touch pass", "wait 0.2");
-			Assert.True(play.Logged("sound: ball_pass"));
-			Assert.True(play.Until(() => play.Holder && play.Holder == play.CC.GetPlayerInControl(), 20));
-			Host.Frame();
-			play.Run("touch shoot 1.5");
-			play.Run("wait 0.16");
+			play.UserOnTheBall("Malaysia");
+			play.Run("key x", "touch shoot 1.5", "wait 0.16");
 			Assert.True(play.Logged("sound: ball_shoot"));
 			// 12 plus the full charge of 6, less a few frames of drag.
 			Assert.InRange(play.Ball.rigidbody.velocity.magnitude, 16.5f, 18);
+			Assert.True(play.Until(() => play.Holder && play.Holder == play.CC.GetPlayerInControl(), 20));
+			play.Run("wait 0.1", "touch pass", "wait 0.2");
+			Assert.True(play.Logged("sound: ball_pass"));
 		}
 	}
 

@@ -61,6 +61,15 @@ public sealed class Play : IDisposable
 		Host.Frame();
 	}
 
+	// Kicks off and waits until the user's side holds the ball under the user's control.
+	public GameObject UserOnTheBall(string opponent)
+	{
+		Friendly("Germany", opponent);
+		if (Holder == CC.players[4]) Run("click pass", "wait 0.5");
+		Assert.True(Until(() => Holder && Holder == CC.GetPlayerInControl(), 10));
+		return Holder;
+	}
+
 	public void Dispose()
 	{
 		Host.Output = Console.Out;
