@@ -119,4 +119,43 @@ public class EventTests
 			}
 		}
 	}
+
+	// J12: a drawn semifinal goes to five kicks each, then sudden death; the user shoots with the
+	// shoot button and dives with the block keys, and the keeper moves with the stick.
+	[Fact]
+	public void ADrawnSemifinalIsSettledByAShootout()
+	{
+		using (Play play = new Play(1))
+		{
+			play.Run("click DefaultPlayer");
+			MainMenu menu = play.Find("Menu").GetComponent<MainMenu>();
+			play.Manager.StartMatch(0, 12, PlayFormation.F221, false, false, true, menu.kitTextures[0], menu.kitTextures[12], menu.keeperTextures[0], menu.keeperTextures[12]);
+			play.Run("wait 1.2");
+			if (play.Holder == play.CC.players[4]) play.Run("click pass");
+			PlayTimeGUI clock = play.Clock;
+			// Level at full time, whatever the match gave.
+			Assert.True(play.Until(() => { clock.teamBScore = clock.teamAScore; return play.CC.penaltyShootOut; }, 400));
+			CenterControll cc = play.CC;
+			Transform keeper = play.Find("goal_keeper_tm").transform;
+			bool dived = false, moved = false, marked = false;
+			int aiKick = -1;
+			Assert.True(play.Until(() =>
+			{
+				marked |= Host.LastGui.Exists(e => e.text == "penalty_goal" || e.text == "penalty_miss");
+				if (cc.penalty && play.Shows("shoot"))
+					play.Run("click shoot");
+				if (cc.penalty && play.Shows("block_left") && aiKick != cc.aiPenaltyNo)
+				{
+					aiKick = cc.aiPenaltyNo;
+					float x = keeper.position.x;
+					play.Run("stick 1 0", "wait 0.1", "stick 0 0", aiKick % 2 == 0 ? "key x" : "key c");
+					moved |= keeper.position.x != x;
+					dived |= play.Logged("h_input value");
+				}
+				return Host.LoadedScene != "Field";
+			}, 200));
+			Assert.True(cc.onebyoneMode && marked && dived && moved);
+			Assert.NotEqual(play.Messenger.teamA_Score, play.Messenger.teamB_Score);
+		}
+	}
 }

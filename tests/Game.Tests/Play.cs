@@ -70,6 +70,27 @@ public sealed class Play : IDisposable
 		return Holder;
 	}
 
+	public bool ShowsStart(string text) { return Host.LastGui.Exists(e => e.text.StartsWith(text)); }
+	public bool ShowsEnd(string text) { return Host.LastGui.Exists(e => e.text.EndsWith(text)); }
+
+	// From the click on Play: kicks off and plays the match out; the test holds the user's side one
+	// goal ahead, or forfeits at once.
+	public void PlayMatch(bool win)
+	{
+		Run("click Play", "wait 1.2");
+		if (Holder == CC.players[4]) Run("click pass");
+		Assert.True(Until(() => CC.isPlayOn, 3));
+		if (win)
+		{
+			PlayTimeGUI clock = Clock;
+			Assert.True(Until(() => { clock.teamAScore = clock.teamBScore + 1; return Host.LoadedScene != "Field"; }, 400));
+		}
+		else
+			Run("click pause", "click Forfeit Game", "wait 0.1", "click Yes");
+		Run("wait 1.2");
+		Assert.Equal("GameGUI", Host.LoadedScene);
+	}
+
 	public void Dispose()
 	{
 		Host.Output = Console.Out;
