@@ -57,7 +57,6 @@ namespace UnityEngine
 		static bool loading;
 
 		internal static IEnumerable<GameObject> Scene { get { return scene; } }
-		public static float Time { get { return (float)time; } }
 		public static string LoadedScene { get { return loadedLevel < 0 ? null : SceneNames[loadedLevel]; } }
 
 		public static void Reset()
@@ -406,7 +405,6 @@ namespace UnityEngine
 	public static class Time
 	{
 		public static float deltaTime { get { return Host.deltaTime; } }
-		public static float time { get { return Host.Time; } }
 	}
 
 	public static class Screen
@@ -434,7 +432,6 @@ namespace UnityEngine
 	public static class Application
 	{
 		public static int loadedLevel { get { return Host.loadedLevel; } }
-		public static string loadedLevelName { get { return Host.LoadedScene; } }
 		public static void LoadLevel(string name) { Host.RequestLoad(name); }
 		public static void LoadLevel(int index) { Host.RequestLoad(Host.SceneNames[index]); }
 		public static void Quit() { Host.QuitRequested = true; }
@@ -482,7 +479,6 @@ namespace UnityEngine
 			string value;
 			return Values().TryGetValue(key, out value) ? value : defaultValue;
 		}
-		public static string GetString(string key) { return GetString(key, ""); }
 		public static bool HasKey(string key) { return Values().ContainsKey(key); }
 		public static void SetString(string key, string value) { Values()[key] = value; Save(); }
 		public static void DeleteKey(string key) { if (Values().Remove(key)) Save(); }

@@ -35,7 +35,6 @@ namespace UnityEngine
 		public override bool Equals(object o) { return o is Vector2 && this == (Vector2)o; }
 		public override int GetHashCode() { return x.GetHashCode() ^ (y.GetHashCode() << 2); }
 		public static implicit operator Vector2(Vector3 v) { return new Vector2(v.x, v.y); }
-		public static implicit operator Vector3(Vector2 v) { return new Vector3(v.x, v.y, 0); }
 		public override string ToString() { return string.Format("({0:F1}, {1:F1})", x, y); }
 	}
 
@@ -193,9 +192,7 @@ namespace UnityEngine
 	public static class Mathf
 	{
 		public static float Abs(float f) { return Math.Abs(f); }
-		public static int Abs(int i) { return Math.Abs(i); }
 		public static float Clamp(float value, float min, float max) { return value < min ? min : value > max ? max : value; }
-		public static int Clamp(int value, int min, int max) { return value < min ? min : value > max ? max : value; }
 
 		// A critically damped spring toward target, as Unity's SmoothDamp with no speed limit.
 		public static float SmoothDamp(float current, float target, ref float currentVelocity, float smoothTime)
@@ -234,7 +231,6 @@ namespace UnityEngine
 		public Vector2 center { get { return new Vector2(x + width / 2, y + height / 2); } }
 
 		public bool Contains(Vector2 p) { return p.x >= xMin && p.x < xMax && p.y >= yMin && p.y < yMax; }
-		public bool Contains(Vector3 p) { return Contains(new Vector2(p.x, p.y)); }
 	}
 
 	public struct Color
@@ -264,8 +260,7 @@ namespace UnityEngine
 			return ((z ^ (z >> 31)) >> 11) * (1.0 / (1UL << 53));
 		}
 
-		// The int form excludes max; the float form includes it.
+		// Excludes max.
 		public static int Range(int min, int max) { return max <= min ? min : min + (int)(Next() * (max - min)); }
-		public static float Range(float min, float max) { return min + (float)Next() * (max - min); }
 	}
 }
