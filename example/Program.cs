@@ -59,7 +59,7 @@ public static class Program
 				Host.QuitRequested = true;
 				break;
 			default:
-				Console.WriteLine(parts[0].StartsWith("#") ? "" : Help);
+				if (!parts[0].StartsWith("#")) Console.WriteLine(Help);
 				break;
 		}
 	}
