@@ -49,7 +49,7 @@ namespace UnityEngine
 		static readonly List<Coroutine> coroutines = new List<Coroutine>();
 		static readonly List<Object> toDestroy = new List<Object>();
 		static readonly HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
-		static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
+		static readonly Dictionary<(Type, string, int), MethodInfo> methods = new Dictionary<(Type, string, int), MethodInfo>();
 		static List<MonoBehaviour> behaviours;
 		static List<Rigidbody> bodies;
 		static List<Collider> triggers;
@@ -259,11 +259,27 @@ namespace UnityEngine
 
 		internal static void Changed() { behaviours = null; }
 
+		// The script's message method with that many parameters, found by name as Unity does.
+		static MethodInfo Method(Type type, string message, int parameters)
+		{
+			MethodInfo m;
+			(Type, string, int) key = (type, message, parameters);
+			if (!methods.TryGetValue(key, out m))
+			{
+				m = null;
+				foreach (MethodInfo candidate in type.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+					if (candidate.Name == message && candidate.GetParameters().Length == parameters) { m = candidate; break; }
+				methods[key] = m;
+			}
+			return m;
+		}
+
+		// Update and OnGUI run every frame, so each behaviour keeps its own delegate.
 		static void Call(MonoBehaviour b, ref Action cached, string message)
 		{
 			if (cached == null)
 			{
-				MethodInfo m = b.GetType().GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null);
+				MethodInfo m = Method(b.GetType(), message, 0);
 				cached = m == null || m.ReturnType != typeof(void) ? () => { } : (Action)Delegate.CreateDelegate(typeof(Action), b, m);
 			}
 			try { cached(); }
@@ -272,15 +288,7 @@ namespace UnityEngine
 
 		internal static object Send(MonoBehaviour b, string message, params object[] args)
 		{
-			MethodInfo m;
-			(Type, string) key = (b.GetType(), message);
-			if (!methods.TryGetValue(key, out m))
-			{
-				m = null;
-				foreach (MethodInfo candidate in b.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
-					if (candidate.Name == message && candidate.GetParameters().Length == args.Length) { m = candidate; break; }
-				methods[key] = m;
-			}
+			MethodInfo m = Method(b.GetType(), message, args.Length);
 			if (m == null) return null;
 			try { return m.Invoke(b, args); }
 			catch (TargetInvocationException e) { Report(e.InnerException); return null; }
