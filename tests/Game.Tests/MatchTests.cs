@@ -53,7 +53,7 @@ public class MatchTests
 			play.Run("key z");
 			Assert.Equal("Player_HardTackle", user.animation.playing);
 
-			Assert.True(play.Until(() => play.Holder && play.Holder == play.CC.GetPlayerInControl(), 20));
+			Assert.True(play.Until(() => play.UserHasTheBall, 20));
 			play.Run("key z", "wait 0.2");
 			Assert.True(play.Logged("sound: ball_shoot"));
 		}
@@ -134,7 +134,7 @@ public class MatchTests
 			Assert.True(play.Logged("sound: ball_shoot"));
 			// 12 plus the full charge of 6, less a few frames of drag.
 			Assert.InRange(play.Ball.rigidbody.velocity.magnitude, 16.5f, 18);
-			Assert.True(play.Until(() => play.Holder && play.Holder == play.CC.GetPlayerInControl(), 20));
+			Assert.True(play.Until(() => play.UserHasTheBall, 20));
 			play.Run("wait 0.1", "touch pass", "wait 0.2");
 			Assert.True(play.Logged("sound: ball_pass"));
 		}

@@ -42,6 +42,7 @@ public sealed class Play : IDisposable
 	public SharedVariables Messenger { get { return Find("FHGMessanger").GetComponent<SharedVariables>(); } }
 	public GameObject Ball { get { return Find("Ball"); } }
 	public GameObject Holder { get { return Ball.transform.parent ? Ball.transform.parent.root.gameObject : null; } }
+	public bool UserHasTheBall { get { return Holder && Holder == CC.GetPlayerInControl(); } }
 
 	// Runs frames until the condition holds, at most the given seconds of game time.
 	public bool Until(Func<bool> condition, float seconds)
@@ -66,7 +67,7 @@ public sealed class Play : IDisposable
 	{
 		Friendly("Germany", opponent);
 		if (Holder == CC.players[4]) Run("click pass", "wait 0.5");
-		Assert.True(Until(() => Holder && Holder == CC.GetPlayerInControl(), 10));
+		Assert.True(Until(() => UserHasTheBall, 10));
 		return Holder;
 	}
 
