@@ -169,7 +169,7 @@ public class CenterControll : global::UnityEngine.MonoBehaviour
 		dribble_rect = new global::UnityEngine.Rect(qrect.x + qrect.width * 0.55f, qrect.y, qrect.width * 0.45f, qrect.width * 0.45f);
 		shoot_rect = new global::UnityEngine.Rect(qrect.x + qrect.width * 0.2f, qrect.y + qrect.width * 0.45f, qrect.width * 0.6f, qrect.width * 0.6f);
 		pause_rect = new global::UnityEngine.Rect((float)global::UnityEngine.Screen.width - 100f * screenRatio, 10f * screenRatio, 96f * screenRatio, 96f * screenRatio);
-		reset_rect = new global::UnityEngine.Rect((float)global::UnityEngine.Screen.width - 100f * screenRatio, 90f * screenRatio, 96f * screenRatio, 96f * screenRatio);
+		reset_rect = new global::UnityEngine.Rect((float)global::UnityEngine.Screen.width - 100f * screenRatio, 110f * screenRatio, 96f * screenRatio, 96f * screenRatio);
 		crowd_normal.SetActive(true);
 		crowd_rotated.SetActive(false);
 	}
@@ -940,10 +940,10 @@ public class CenterControll : global::UnityEngine.MonoBehaviour
 				yield break;
 			}
 			ballHolder = player_with_ball;
-			// A tackle needs the tackler within 1.5 units of the ball holder. It wins only when
+			// A tackle needs the tackler within 1.5 units of an opposing ball holder. It wins only when
 			// the holder is not dribbling and the holder's attack skill is strictly below the
 			// tackler's defence skill. On a failed tackle, a foul is called after 1 s.
-			if (global::UnityEngine.Mathf.Abs(global::UnityEngine.Vector3.Distance(p.transform.position, ballHolder.transform.position)) < 1.5f)
+			if (global::UnityEngine.Mathf.Abs(global::UnityEngine.Vector3.Distance(p.transform.position, ballHolder.transform.position)) < 1.5f && ballHolder.tag != p.tag)
 			{
 				global::BallPhysics ballPhysics = (global::BallPhysics)theBall.GetComponent(typeof(global::BallPhysics));
 				if (p.tag == "TeamPlayer")

@@ -55,6 +55,8 @@ public class WorldCup
 
 		else if(cur_status == WorldCupResult.FinalPlaying)
 			wcstat="2";
+		else if(cur_status == WorldCupResult.Won)
+			wcstat="3";
 		else wcstat="-1";
 		// Fields are split by '/', game days by '*', and scores inside a day by '$'. LoadGameData
 		// reads them back by these same positions.
@@ -101,6 +103,10 @@ public class WorldCup
 				cur_status=WorldCupResult.SemifinalPlaying;
 			else if(mainData[3]=="2")
 				cur_status=WorldCupResult.FinalPlaying;
+			else if(mainData[3]=="3")
+				cur_status=WorldCupResult.Won;
+			else if(mainData[3]=="-1")
+				cur_status=WorldCupResult.Lost;
 			else Debug.Log ("Unexpected ERROR Occured "+mainData[3]);
 
 			string[] gDays =mainData[4].Split ("*"[0]);

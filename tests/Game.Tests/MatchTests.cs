@@ -59,6 +59,26 @@ public class MatchTests
 		}
 	}
 
+	// J4: a hard tackle beside a team-mate who holds the ball tackles no one.
+	[Fact]
+	public void AHardTackleBesideATeamMateWithTheBallTacklesNoOne()
+	{
+		using (Play play = new Play(1))
+		{
+			GameObject user = play.UserOnTheBall("Malaysia");
+			BallPhysics ball = play.Ball.GetComponent<BallPhysics>();
+			Assert.True(play.Until(() => !ball.GetShootingState(), 1));
+			GameObject mate = play.CC.players.Take(5).First(p => p != user);
+			mate.transform.position = user.transform.position + Vector3.right;
+			ball.SetParent(mate.transform);
+			play.CC.player_with_ball = mate;
+			play.Run("key z", "wait 0.1");
+			Assert.Equal("Player_HardTackle", user.animation.playing);
+			Assert.False(play.CC.IsHardTackling());
+			Assert.Equal(mate, play.Holder);
+		}
+	}
+
 	// J4: with easy control on, one button passes or shoots with the ball and soft-tackles without.
 	[Fact]
 	public void EasyControlUsesOneButton()
@@ -193,7 +213,11 @@ public class MatchTests
 		using (Play play = new Play(2))
 		{
 			play.Friendly("Germany", "Malaysia");
-			play.Run("click pass", "wait 3", "click pause", "wait 0.1");
+			play.Run("click pass", "wait 3");
+			// A tap on the lower part of the pause button is not taken by the reset button below it.
+			Rect pause = Host.LastGui.First(e => e.text == "pause").rect;
+			Assert.False(Host.LastGui.First(e => e.text == "reset").rect.Contains(new Vector2(pause.center.x, pause.yMax - 1)));
+			play.Run("click pause", "wait 0.1");
 			string time = play.Clock.timeString;
 			Vector3 at = play.CC.players[7].transform.position;
 			play.Run("wait 2");

@@ -48,6 +48,25 @@ public class RuleTests
 		}
 	}
 
+	// A cup that has ended is saved and loaded again as won or lost.
+	[Theory]
+	[InlineData(3, WorldCupResult.Won)]
+	[InlineData(0, WorldCupResult.Lost)]
+	public void AnEndedCupIsLoadedAsEnded(int goals, WorldCupResult outcome)
+	{
+		using (new Play())
+		{
+			WorldCup cup = new WorldCup(1, "Ann");
+			for (int day = 0; day < 7 && cup.cur_status != WorldCupResult.Won && cup.cur_status != WorldCupResult.Lost; day++)
+				cup.feedScore(goals, 1);
+			Assert.Equal(outcome, cup.cur_status);
+			cup.SaveGameData();
+			WorldCup loaded = new WorldCup(-1, "Ann");
+			loaded.LoadGameData();
+			Assert.Equal(outcome, loaded.cur_status);
+		}
+	}
+
 	// Points 3 a win, 1 a draw: 15 or more goes up (or wins league 1), 12-14 gives a second try
 	// outside league 1, under 8 goes down except from league 3.
 	[Theory]
