@@ -136,14 +136,14 @@ public class FiledSideBallOut : MonoBehaviour
 			((BallPhysics) ball.GetComponent(typeof(BallPhysics))).SetParent(null);
 			((PlayerController) xParent.GetComponent(typeof(PlayerController))).Lost_Ball();
 
-			//goal kick fail, look to opp goal and run 10 points.
+			//goal kick fail, look to the goal it attacks and run 10 points.
 			if ( lastBallParentTag == "OppPlayer" )	//if last player is opp player
-				xParent.transform.LookAt(oppGoalCenter);	//look to opp goal
+				xParent.transform.LookAt(tmGoalCenter);	//look to team goal
 			//if last player is team player
 			else
 				xParent.transform.LookAt(oppGoalCenter);	//look to opp goal
 
-			xParent.transform.Translate(xParent.transform.forward * 10 );
+			xParent.transform.Translate(Vector3.forward * 10 );
 		} else {
 			lastBallParentTag = ((BallPhysics) ball.GetComponent(typeof(BallPhysics))).GetLastParentTag();
 		}

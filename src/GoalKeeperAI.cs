@@ -233,10 +233,10 @@ public class GoalKeeperAI : MonoBehaviour
                 isGoal = false;
             }
 
-            //if the offender has a skill advantage of 2 and the dice is below 15 then the goal will be scored
-            else if (skillDefGap == 2)
+            //if the offender has a skill advantage of 2 or more and the dice is below 15 then the goal will be scored
+            else if (skillDefGap >= 2)
             {
-                // A gap of 2 scores with 15 of 21 rolls.
+                // A gap of 2 or more scores with 15 of 21 rolls.
                 if (defenderDice < 15)
                     isGoal = true;
                 else

@@ -97,19 +97,19 @@ public class GoalSideBallOut : MonoBehaviour {
 			((BallPhysics)ball.GetComponent(typeof(BallPhysics))).SetParent(null);
 			((PlayerController)xParent.GetComponent(typeof(PlayerController))).Lost_Ball();
 			if(lastBallParentTag=="OppPlayer")
-				xParent.transform.LookAt(oppGoalCenter);
+				xParent.transform.LookAt(tmGoalCenter);
 			else
 				xParent.transform.LookAt(oppGoalCenter);
-			xParent.transform.Translate(xParent.transform.forward * 10);
+			xParent.transform.Translate(Vector3.forward * 10);
 		}
 			
 		else
 		lastBallParentTag=((BallPhysics)(ball.GetComponent(typeof(BallPhysics)))).GetLastParentTag();
 		GameObject nearestPlayer=null;
 		bool corner=false;
-		// The team without the ball reaches this volume's line last, so this side's defender
-		// restarts from its own GetCenterPoint, raised to y 0.9.
-		if((side==Side.UserSideLeft || side==Side.UserSideRight) && lastBallParentTag=="OppPlayer")
+		// The team without the ball reaches this volume's line last, or no holder is known, so
+		// this side's defender restarts from its own GetCenterPoint, raised to y 0.9.
+		if((side==Side.UserSideLeft || side==Side.UserSideRight) && lastBallParentTag!="TeamPlayer")
 		{
 			nearestPlayer=this.FindDefender(side);
 			Vector2 temp=((PlayerAI)nearestPlayer.GetComponent(typeof(PlayerAI))).GetCenterPoint();
@@ -117,7 +117,7 @@ public class GoalSideBallOut : MonoBehaviour {
 			CC.ResetPlayerPosition();
 		}
 		else
-		if((side==Side.ComputerSideLeft || side==Side.ComputerSideRight) && lastBallParentTag=="TeamPlayer")
+		if((side==Side.ComputerSideLeft || side==Side.ComputerSideRight) && lastBallParentTag!="OppPlayer")
 		{
 			nearestPlayer=this.FindDefender(side);
 			Vector2 temp=((OpponentAI)nearestPlayer.GetComponent(typeof(OpponentAI))).GetCenterPoint();

@@ -147,7 +147,7 @@ public class PlayerAI : MonoBehaviour
 								target=GetCenterPoint();
 							}	
 							else
-								target=new Vector3(-36.99775f,0.5f,0f-0.05f);
+								target=new Vector2(-36.99775f,0f-0.05f);
 						else
 						target=new Vector2(fieldCharac.coverZone.center.x,ballpos.y+4);
 					}
