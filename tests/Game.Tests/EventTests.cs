@@ -13,7 +13,7 @@ public class EventTests
 		play.Run("stick 0 0");
 	}
 
-	// J7: a shot from close in: the keeper dives, and the dice give a goal or a save.
+	// A shot from close in: the keeper dives, and the dice give a goal or a save.
 	[Theory]
 	[InlineData(1, true)]
 	[InlineData(5, false)]
@@ -40,7 +40,7 @@ public class EventTests
 		}
 	}
 
-	// J8: over a side line the other team throws in; over a goal line, a goal kick or a corner.
+	// Over a side line the other team throws in; over a goal line, a goal kick or a corner.
 	[Theory]
 	[InlineData("-1 0", "OppPlayer", false)]
 	[InlineData("-0.35 1", "ComputerDefense_L", false)]
@@ -62,7 +62,7 @@ public class EventTests
 		}
 	}
 
-	// J9: a failed hard tackle is a free kick: the tackler moves back and the fouled side restarts.
+	// A failed hard tackle is a free kick: the tackler moves back and the fouled side restarts.
 	[Fact]
 	public void AFailedHardTackleGivesAFreeKick()
 	{
@@ -85,7 +85,7 @@ public class EventTests
 		}
 	}
 
-	// J9: fouled near the goal, the user takes a penalty with the shoot button; one left pending
+	// Fouled near the goal, the user takes a penalty with the shoot button; one left pending
 	// is called off after 10 s.
 	[Theory]
 	[InlineData(true)]
@@ -120,7 +120,7 @@ public class EventTests
 		}
 	}
 
-	// J12: a drawn semifinal goes to five kicks each, then sudden death; the user shoots with the
+	// A drawn semifinal goes to five kicks each, then sudden death; the user shoots with the
 	// shoot button and dives with the block keys, and the keeper moves with the stick.
 	[Fact]
 	public void ADrawnSemifinalIsSettledByAShootout()

@@ -5,7 +5,7 @@ using Xunit;
 // A friendly played from the menu through the Field scene as the example builds it.
 public class MatchTests
 {
-	// J3: teams, formation, the transition scene, kick-off.
+	// Teams, formation, the transition scene, kick-off.
 	[Fact]
 	public void AFriendlyGoesThroughTheTransitionToAKickOff()
 	{
@@ -29,7 +29,7 @@ public class MatchTests
 		}
 	}
 
-	// J4: the keys with and without the ball.
+	// The keys with and without the ball.
 	[Fact]
 	public void KeysDribblePassShootTackleAndSwitch()
 	{
@@ -59,7 +59,7 @@ public class MatchTests
 		}
 	}
 
-	// J4: a hard tackle beside a team-mate who holds the ball tackles no one.
+	// A hard tackle beside a team-mate who holds the ball tackles no one.
 	[Fact]
 	public void AHardTackleBesideATeamMateWithTheBallTacklesNoOne()
 	{
@@ -79,7 +79,7 @@ public class MatchTests
 		}
 	}
 
-	// J4: with easy control on, one button passes or shoots with the ball and soft-tackles without.
+	// With easy control on, one button passes or shoots with the ball and soft-tackles without.
 	[Fact]
 	public void EasyControlUsesOneButton()
 	{
@@ -143,7 +143,7 @@ public class MatchTests
 
 	static Vector2 Flat(Vector3 v) { return new Vector2(v.x, v.z); }
 
-	// J5: two-finger touches pass and shoot; holding the shoot area charges the shot.
+	// Two-finger touches pass and shoot; holding the shoot area charges the shot.
 	[Fact]
 	public void TouchesPassAndChargeAShot()
 	{
@@ -160,7 +160,7 @@ public class MatchTests
 		}
 	}
 
-	// J6: the opponents tackle and shoot; while they hold the ball, control goes to the user's
+	// The opponents tackle and shoot; while they hold the ball, control goes to the user's
 	// player nearest to it.
 	[Fact]
 	public void OpponentsAttackAndControlFollowsTheBall()
@@ -179,7 +179,7 @@ public class MatchTests
 		}
 	}
 
-	// J10: the clock and score bar, half time, full time and back to the menu with the score.
+	// The clock and score bar, half time, full time and back to the menu with the score.
 	[Fact]
 	public void AMatchRunsTwoHalvesAndReturnsToTheMenu()
 	{
@@ -206,7 +206,7 @@ public class MatchTests
 		}
 	}
 
-	// J11: pause, resume, the forfeit's confirmation, and reset.
+	// Pause, resume, the forfeit's confirmation, and reset.
 	[Fact]
 	public void ThePauseMenuResumesForfeitsOrResets()
 	{
@@ -244,7 +244,7 @@ public class MatchTests
 		}
 	}
 
-	// J15: scene transitions, the camera following the ball, sounds, the menu's model and quit.
+	// Scene transitions, the camera following the ball, sounds, the menu's model and quit.
 	[Fact]
 	public void ScenesCameraSoundsModelAndQuit()
 	{

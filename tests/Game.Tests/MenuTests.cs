@@ -5,7 +5,7 @@ using Xunit;
 // The GameGUI menu: profiles, the championship and the World Cup.
 public class MenuTests
 {
-	// J1: the program starts in the menu scene with its profiles and the quit button.
+	// The program starts in the menu scene with its profiles and the quit button.
 	[Fact]
 	public void TheGameStartsInTheMenu()
 	{
@@ -18,7 +18,7 @@ public class MenuTests
 		}
 	}
 
-	// J2: a profile is added, its easy control saved, restored after a restart, then removed.
+	// A profile is added, its easy control saved, restored after a restart, then removed.
 	[Fact]
 	public void ProfilesAreAddedRestoredAndRemoved()
 	{
@@ -38,7 +38,7 @@ public class MenuTests
 		}
 	}
 
-	// J13: a season's fixtures, each result fed once and kept over a restart, then its outcome.
+	// A season's fixtures, each result fed once and kept over a restart, then its outcome.
 	[Fact]
 	public void AChampionshipSeasonIsPlayedSavedAndEnded()
 	{
@@ -75,7 +75,7 @@ public class MenuTests
 		}
 	}
 
-	// J14: the cup's pools, the semifinal in semifinal mode, the final; the cup is kept over a
+	// The cup's pools, the semifinal in semifinal mode, the final; the cup is kept over a
 	// restart and a won cup counts.
 	[Fact]
 	public void AWorldCupIsPlayedThroughToTheFinal()

@@ -1,7 +1,7 @@
 using System.Linq;
 using Xunit;
 
-// The rules the menu's jobs rest on: saving profiles, the season's outcomes, the cup's draw.
+// The rules the menu rests on: saving profiles, the season's outcomes, the cup's draw.
 public class RuleTests
 {
 	[Fact]
