@@ -18,7 +18,6 @@ public class AutoPenaltyOff:MonoBehaviour{
 	}
 	
 	public void Update () {
-		bool Ok = true;
 		if(!pause && valid){
 			
 			thetime += Time.deltaTime;
@@ -26,7 +25,7 @@ public class AutoPenaltyOff:MonoBehaviour{
 			// After 10 seconds of unpaused time, a penalty that is still pending is cleared and
 			// play resumes. The timer disarms either way, so it fires once per StartTimer.
 			if(thetime>10f){
-				if(GetComponent<CenterControll>().penalty == Ok){
+				if(GetComponent<CenterControll>().penalty){
 					GetComponent<CenterControll>().isPlayOn = true;
 					GetComponent<CenterControll>().penalty = false;
 					GetComponent<CenterControll>().GamePause(true);

@@ -34,7 +34,6 @@ public class BallPhysics: MonoBehaviour{
 		
 	public virtual void Update ()
 	{
-		var otherState = true;
 		if (isBallAvailable) {
 			if (!myParent && !shooting) {
 				FindMyParent ();
@@ -44,7 +43,7 @@ public class BallPhysics: MonoBehaviour{
 				// snaps to the player's own position instead.
 				transform.position = myParent.transform.position + myParent.transform.right * 0.5f + myParent.transform.forward * .6f;	
 			}
-			if (myParent && !shooting && isDribbling == otherState) {
+			if (myParent && !shooting && isDribbling) {
 				transform.position = myParent.transform.position;		
 			}
 		}

@@ -152,24 +152,24 @@ public class CenterControll : global::UnityEngine.MonoBehaviour
 		teamA = messanger.teamA;
 		teamB = messanger.teamB;
 		formation = messanger.formation;
-		((global::PlayTimeGUI)((global::UnityEngine.Component)this).GetComponent(typeof(global::PlayTimeGUI))).WriteTeamNames(teamA.GetCode(), teamB.GetCode());
+		((global::PlayTimeGUI)GetComponent(typeof(global::PlayTimeGUI))).WriteTeamNames(teamA.GetCode(), teamB.GetCode());
 		StartCoroutine_Auto(LoadPlayers());
 		// Layout scales with screen width against a 1024-pixel reference. On a 2048-pixel screen,
 		// screenRatio is 2, so the button panel is 400×420 pixels, placed 40 pixels in from the
 		// right edge and 20 pixels up from the bottom.
-		float screenRatio = (float)global::UnityEngine.Screen.width / 1024f;
+		float screenRatio = global::UnityEngine.Screen.width / 1024f;
 		float offSetX = 20f * screenRatio;
 		float offSetY = 10f * screenRatio;
 		float panelWidth = 200f * screenRatio;
 		float panelHeight = panelWidth * 1.05f;
-		global::UnityEngine.Rect qrect = new global::UnityEngine.Rect((float)global::UnityEngine.Screen.width - (offSetX + panelWidth), (float)global::UnityEngine.Screen.height - (offSetY + panelHeight), panelWidth, panelHeight);
+		global::UnityEngine.Rect qrect = new global::UnityEngine.Rect(global::UnityEngine.Screen.width - (offSetX + panelWidth), global::UnityEngine.Screen.height - (offSetY + panelHeight), panelWidth, panelHeight);
 		// The pass and dribble buttons sit side by side across the top of the panel, each 45% of
 		// its width. The larger shoot button, at 60% width, is centred below them.
 		pass_rect = new global::UnityEngine.Rect(qrect.x, qrect.y, qrect.width * 0.45f, qrect.width * 0.45f);
 		dribble_rect = new global::UnityEngine.Rect(qrect.x + qrect.width * 0.55f, qrect.y, qrect.width * 0.45f, qrect.width * 0.45f);
 		shoot_rect = new global::UnityEngine.Rect(qrect.x + qrect.width * 0.2f, qrect.y + qrect.width * 0.45f, qrect.width * 0.6f, qrect.width * 0.6f);
-		pause_rect = new global::UnityEngine.Rect((float)global::UnityEngine.Screen.width - 100f * screenRatio, 10f * screenRatio, 96f * screenRatio, 96f * screenRatio);
-		reset_rect = new global::UnityEngine.Rect((float)global::UnityEngine.Screen.width - 100f * screenRatio, 110f * screenRatio, 96f * screenRatio, 96f * screenRatio);
+		pause_rect = new global::UnityEngine.Rect(global::UnityEngine.Screen.width - 100f * screenRatio, 10f * screenRatio, 96f * screenRatio, 96f * screenRatio);
+		reset_rect = new global::UnityEngine.Rect(global::UnityEngine.Screen.width - 100f * screenRatio, 110f * screenRatio, 96f * screenRatio, 96f * screenRatio);
 		crowd_normal.SetActive(true);
 		crowd_rotated.SetActive(false);
 	}
@@ -233,8 +233,8 @@ public class CenterControll : global::UnityEngine.MonoBehaviour
 					{
 						// Touch positions start at the bottom of the screen while GUI Rects start
 						// at the top, so y is flipped before testing against the button rects.
-						global::UnityEngine.Vector2 holdPoint0 = new global::UnityEngine.Vector2(global::UnityEngine.Input.GetTouch(0).position.x, (float)global::UnityEngine.Screen.height - global::UnityEngine.Input.GetTouch(0).position.y);
-						global::UnityEngine.Vector2 holdPoint1 = new global::UnityEngine.Vector2(global::UnityEngine.Input.GetTouch(1).position.x, (float)global::UnityEngine.Screen.height - global::UnityEngine.Input.GetTouch(1).position.y);
+						global::UnityEngine.Vector2 holdPoint0 = new global::UnityEngine.Vector2(global::UnityEngine.Input.GetTouch(0).position.x, global::UnityEngine.Screen.height - global::UnityEngine.Input.GetTouch(0).position.y);
+						global::UnityEngine.Vector2 holdPoint1 = new global::UnityEngine.Vector2(global::UnityEngine.Input.GetTouch(1).position.x, global::UnityEngine.Screen.height - global::UnityEngine.Input.GetTouch(1).position.y);
 						if (player_with_ball == cur_player && messanger.easyControll && (shoot_rect.Contains(holdPoint0) || shoot_rect.Contains(holdPoint1)))
 						{
 							((global::PlayerController)cur_player.GetComponent(typeof(global::PlayerController))).DribblingOn();
@@ -247,8 +247,8 @@ public class CenterControll : global::UnityEngine.MonoBehaviour
 					}
 					if (global::UnityEngine.Input.GetTouch(0).phase == global::UnityEngine.TouchPhase.Began || global::UnityEngine.Input.GetTouch(1).phase == global::UnityEngine.TouchPhase.Began)
 					{
-						touchPoint0 = new global::UnityEngine.Vector2(global::UnityEngine.Input.GetTouch(0).position.x, (float)global::UnityEngine.Screen.height - global::UnityEngine.Input.GetTouch(0).position.y);
-						touchPoint1 = new global::UnityEngine.Vector2(global::UnityEngine.Input.GetTouch(1).position.x, (float)global::UnityEngine.Screen.height - global::UnityEngine.Input.GetTouch(1).position.y);
+						touchPoint0 = new global::UnityEngine.Vector2(global::UnityEngine.Input.GetTouch(0).position.x, global::UnityEngine.Screen.height - global::UnityEngine.Input.GetTouch(0).position.y);
+						touchPoint1 = new global::UnityEngine.Vector2(global::UnityEngine.Input.GetTouch(1).position.x, global::UnityEngine.Screen.height - global::UnityEngine.Input.GetTouch(1).position.y);
 						if (player_with_ball == cur_player)
 						{
 							if (!(messanger.easyControll && (shoot_rect.Contains(touchPoint0) || shoot_rect.Contains(touchPoint1))))
@@ -295,8 +295,8 @@ public class CenterControll : global::UnityEngine.MonoBehaviour
 				{
 					if (global::UnityEngine.Input.GetTouch(0).phase == global::UnityEngine.TouchPhase.Ended || global::UnityEngine.Input.GetTouch(1).phase == global::UnityEngine.TouchPhase.Ended)
 					{
-						touchPoint0 = new global::UnityEngine.Vector2(global::UnityEngine.Input.GetTouch(0).position.x, (float)global::UnityEngine.Screen.height - global::UnityEngine.Input.GetTouch(0).position.y);
-						touchPoint1 = new global::UnityEngine.Vector2(global::UnityEngine.Input.GetTouch(1).position.x, (float)global::UnityEngine.Screen.height - global::UnityEngine.Input.GetTouch(1).position.y);
+						touchPoint0 = new global::UnityEngine.Vector2(global::UnityEngine.Input.GetTouch(0).position.x, global::UnityEngine.Screen.height - global::UnityEngine.Input.GetTouch(0).position.y);
+						touchPoint1 = new global::UnityEngine.Vector2(global::UnityEngine.Input.GetTouch(1).position.x, global::UnityEngine.Screen.height - global::UnityEngine.Input.GetTouch(1).position.y);
 						if (!messanger.easyControll)
 						{
 							if (dribble_rect.Contains(touchPoint0) || dribble_rect.Contains(touchPoint1))
@@ -339,8 +339,8 @@ public class CenterControll : global::UnityEngine.MonoBehaviour
 				// so a full charge takes 1.5 s.
 				if (global::UnityEngine.Input.touchCount > 1 && player_with_ball == cur_player && (global::UnityEngine.Input.GetTouch(0).phase == global::UnityEngine.TouchPhase.Stationary || global::UnityEngine.Input.GetTouch(1).phase == global::UnityEngine.TouchPhase.Stationary))
 				{
-					touchPoint0 = new global::UnityEngine.Vector2(global::UnityEngine.Input.GetTouch(0).position.x, (float)global::UnityEngine.Screen.height - global::UnityEngine.Input.GetTouch(0).position.y);
-					touchPoint1 = new global::UnityEngine.Vector2(global::UnityEngine.Input.GetTouch(1).position.x, (float)global::UnityEngine.Screen.height - global::UnityEngine.Input.GetTouch(1).position.y);
+					touchPoint0 = new global::UnityEngine.Vector2(global::UnityEngine.Input.GetTouch(0).position.x, global::UnityEngine.Screen.height - global::UnityEngine.Input.GetTouch(0).position.y);
+					touchPoint1 = new global::UnityEngine.Vector2(global::UnityEngine.Input.GetTouch(1).position.x, global::UnityEngine.Screen.height - global::UnityEngine.Input.GetTouch(1).position.y);
 					if (shoot_rect.Contains(touchPoint0) || shoot_rect.Contains(touchPoint1))
 					{
 						sPower += 4f * global::UnityEngine.Time.deltaTime;
@@ -352,8 +352,8 @@ public class CenterControll : global::UnityEngine.MonoBehaviour
 			{
 				if (global::UnityEngine.Input.touchCount > 1 && (global::UnityEngine.Input.GetTouch(0).phase == global::UnityEngine.TouchPhase.Began || global::UnityEngine.Input.GetTouch(1).phase == global::UnityEngine.TouchPhase.Began))
 				{
-					touchPoint0 = new global::UnityEngine.Vector2(global::UnityEngine.Input.GetTouch(0).position.x, (float)global::UnityEngine.Screen.height - global::UnityEngine.Input.GetTouch(0).position.y);
-					touchPoint1 = new global::UnityEngine.Vector2(global::UnityEngine.Input.GetTouch(1).position.x, (float)global::UnityEngine.Screen.height - global::UnityEngine.Input.GetTouch(1).position.y);
+					touchPoint0 = new global::UnityEngine.Vector2(global::UnityEngine.Input.GetTouch(0).position.x, global::UnityEngine.Screen.height - global::UnityEngine.Input.GetTouch(0).position.y);
+					touchPoint1 = new global::UnityEngine.Vector2(global::UnityEngine.Input.GetTouch(1).position.x, global::UnityEngine.Screen.height - global::UnityEngine.Input.GetTouch(1).position.y);
 					if (striker_tag == "TeamPlayer")
 					{
 						if (shoot_rect.Contains(touchPoint0) || shoot_rect.Contains(touchPoint1))
@@ -395,13 +395,13 @@ public class CenterControll : global::UnityEngine.MonoBehaviour
 			}
 			else if (global::UnityEngine.Input.touchCount > 1 && (global::UnityEngine.Input.GetTouch(0).phase == global::UnityEngine.TouchPhase.Began || global::UnityEngine.Input.GetTouch(1).phase == global::UnityEngine.TouchPhase.Began))
 			{
-				touchPoint0 = new global::UnityEngine.Vector2(global::UnityEngine.Input.GetTouch(0).position.x, (float)global::UnityEngine.Screen.height - global::UnityEngine.Input.GetTouch(0).position.y);
-				touchPoint1 = new global::UnityEngine.Vector2(global::UnityEngine.Input.GetTouch(1).position.x, (float)global::UnityEngine.Screen.height - global::UnityEngine.Input.GetTouch(1).position.y);
+				touchPoint0 = new global::UnityEngine.Vector2(global::UnityEngine.Input.GetTouch(0).position.x, global::UnityEngine.Screen.height - global::UnityEngine.Input.GetTouch(0).position.y);
+				touchPoint1 = new global::UnityEngine.Vector2(global::UnityEngine.Input.GetTouch(1).position.x, global::UnityEngine.Screen.height - global::UnityEngine.Input.GetTouch(1).position.y);
 				if (shoot_rect.Contains(touchPoint0) || shoot_rect.Contains(touchPoint1))
 				{
 					StartCoroutine_Auto(((global::BallPhysics)theBall.GetComponent(typeof(global::BallPhysics))).Shoot(global::ShootType.Pass, 0f));
 					((global::PlayerController)players[4].GetComponent(typeof(global::PlayerController))).PausePlayer(false);
-					((global::SoundManager)((global::UnityEngine.Component)this).GetComponent(typeof(global::SoundManager))).PlayRefreeStart();
+					((global::SoundManager)GetComponent(typeof(global::SoundManager))).PlayRefreeStart();
 					SetPlayOn();
 				}
 			}
@@ -422,11 +422,11 @@ public class CenterControll : global::UnityEngine.MonoBehaviour
 			global::UnityEngine.GUI.skin = menuSkin;
 			if (!forfeitConfirm)
 			{
-				global::UnityEngine.GUI.Window(1, new global::UnityEngine.Rect((float)global::UnityEngine.Screen.width * 0.23f, (float)global::UnityEngine.Screen.height * 0.31f, (float)global::UnityEngine.Screen.width * 0.54f, (float)global::UnityEngine.Screen.height * 0.38f), id => PauseMenu(), string.Empty);
+				global::UnityEngine.GUI.Window(1, new global::UnityEngine.Rect(global::UnityEngine.Screen.width * 0.23f, global::UnityEngine.Screen.height * 0.31f, global::UnityEngine.Screen.width * 0.54f, global::UnityEngine.Screen.height * 0.38f), id => PauseMenu(), string.Empty);
 			}
 			else
 			{
-				global::UnityEngine.GUI.Window(1, new global::UnityEngine.Rect((float)global::UnityEngine.Screen.width * 0.23f, (float)global::UnityEngine.Screen.height * 0.31f, (float)global::UnityEngine.Screen.width * 0.54f, (float)global::UnityEngine.Screen.height * 0.38f), id => ForfeitMenu(), string.Empty);
+				global::UnityEngine.GUI.Window(1, new global::UnityEngine.Rect(global::UnityEngine.Screen.width * 0.23f, global::UnityEngine.Screen.height * 0.31f, global::UnityEngine.Screen.width * 0.54f, global::UnityEngine.Screen.height * 0.38f), id => ForfeitMenu(), string.Empty);
 			}
 			// While paused, only the menu window is drawn, and the match buttons are skipped.
 			return;
@@ -536,13 +536,13 @@ public class CenterControll : global::UnityEngine.MonoBehaviour
 			}
 			else
 			{
-				global::UnityEngine.Debug.Log((object)"This is happening for an UNEXPECTED error");
+				global::UnityEngine.Debug.Log("This is happening for an UNEXPECTED error");
 			}
 		}
 		else if (!freez && global::UnityEngine.GUI.Button(shoot_rect, passTexture))
 		{
 			StartCoroutine_Auto(((global::BallPhysics)theBall.GetComponent(typeof(global::BallPhysics))).Shoot(global::ShootType.Pass, 0f));
-			((global::SoundManager)((global::UnityEngine.Component)this).GetComponent(typeof(global::SoundManager))).PlayRefreeStart();
+			((global::SoundManager)GetComponent(typeof(global::SoundManager))).PlayRefreeStart();
 			((global::PlayerController)players[4].GetComponent(typeof(global::PlayerController))).PausePlayer(false);
 			SetPlayOn();
 		}
@@ -576,7 +576,7 @@ public class CenterControll : global::UnityEngine.MonoBehaviour
 	public virtual global::System.Collections.IEnumerator TurnOffPenalty()
 	{
 		yield return new global::UnityEngine.WaitForSeconds(1.5f);
-		global::UnityEngine.Debug.LogWarning((object)penalty_nextTurn);
+		global::UnityEngine.Debug.LogWarning(penalty_nextTurn);
 		// penalty_nextTurn is still set when the user's shot has not consumed it. If the ball is
 		// also available after 1.5 s, the kick counts as missed and the shootout moves on.
 		if (penaltyShootOut && ((global::BallPhysics)theBall.GetComponent(typeof(global::BallPhysics))).isAvailable() && penalty_nextTurn)
@@ -603,7 +603,7 @@ public class CenterControll : global::UnityEngine.MonoBehaviour
 
 	public virtual global::System.Collections.IEnumerator GameOver()
 	{
-		global::UnityEngine.Debug.Log((object)"Game Over call");
+		global::UnityEngine.Debug.Log("Game Over call");
 		GamePause(true);
 		global::PlayTimeGUI playTimeGUI = (global::PlayTimeGUI)GetComponent(typeof(global::PlayTimeGUI));
 		messanger.teamA_Score = playTimeGUI.teamAScore;
@@ -653,7 +653,7 @@ public class CenterControll : global::UnityEngine.MonoBehaviour
 				}
 				else
 				{
-					global::UnityEngine.Debug.Log((object)"LOAD CALL 1");
+					global::UnityEngine.Debug.Log("LOAD CALL 1");
 					global::UnityEngine.Application.LoadLevel("GameToGUI");
 				}
 			}
@@ -682,23 +682,23 @@ public class CenterControll : global::UnityEngine.MonoBehaviour
 			}
 			else
 			{
-				global::UnityEngine.Debug.Log((object)"LOAD CALL 2");
+				global::UnityEngine.Debug.Log("LOAD CALL 2");
 				global::UnityEngine.Application.LoadLevel("GameToGUI");
 			}
 		}
 		else
 		{
-			global::UnityEngine.Debug.Log((object)"LOAD CALL 3");
+			global::UnityEngine.Debug.Log("LOAD CALL 3");
 			global::UnityEngine.Application.LoadLevel("GameToGUI");
 		}
 	}
 
 	public virtual void PauseMenu()
 	{
-		float num = (float)global::UnityEngine.Screen.width * 0.54f;
-		float num2 = (float)global::UnityEngine.Screen.height * 0.38f;
+		float num = global::UnityEngine.Screen.width * 0.54f;
+		float num2 = global::UnityEngine.Screen.height * 0.38f;
 		global::UnityEngine.GUI.Button(new global::UnityEngine.Rect(num * 0.235f, 0f, num * 0.53f, num2 * 0.18f), "Pause Menu");
-		global::UnityEngine.GUI.Label(new global::UnityEngine.Rect(num * 0.39f, num2 * 0.16f, num * 0.22f, num2 * 0.14f), ((global::PlayTimeGUI)((global::UnityEngine.Component)this).GetComponent(typeof(global::PlayTimeGUI))).timeString);
+		global::UnityEngine.GUI.Label(new global::UnityEngine.Rect(num * 0.39f, num2 * 0.16f, num * 0.22f, num2 * 0.14f), ((global::PlayTimeGUI)GetComponent(typeof(global::PlayTimeGUI))).timeString);
 		// This indexes countryFlags by the team's jersey ID, so the array must cover every ID.
 		global::UnityEngine.GUI.DrawTexture(new global::UnityEngine.Rect(num * 0.21f, num2 * 0.3f, num * 0.094f, num2 * 0.176f), countryFlags[teamA.GetJurseyID()]);
 		global::UnityEngine.GUI.DrawTexture(new global::UnityEngine.Rect(num * 0.71f, num2 * 0.3f, num * 0.094f, num2 * 0.176f), countryFlags[teamB.GetJurseyID()]);
@@ -714,13 +714,13 @@ public class CenterControll : global::UnityEngine.MonoBehaviour
 		global::UnityEngine.GUI.skin = menuSkin2;
 		global::UnityEngine.GUI.Label(new global::UnityEngine.Rect(num * 0.17f, num2 * 0.48f, num * 0.17f, num2 * 0.187f), teamA.GetCode());
 		global::UnityEngine.GUI.Label(new global::UnityEngine.Rect(num * 0.67f, num2 * 0.48f, num * 0.17f, num2 * 0.187f), teamB.GetCode());
-		global::UnityEngine.GUI.Label(new global::UnityEngine.Rect(num * 0.411f, num2 * 0.385f, num * 0.177f, num2 * 0.19f), global::Boo.Lang.Runtime.RuntimeServices.op_Addition(global::Boo.Lang.Runtime.RuntimeServices.op_Addition((object)((global::PlayTimeGUI)((global::UnityEngine.Component)this).GetComponent(typeof(global::PlayTimeGUI))).teamAScore, ":"), (object)((global::PlayTimeGUI)((global::UnityEngine.Component)this).GetComponent(typeof(global::PlayTimeGUI))).teamBScore));
+		global::UnityEngine.GUI.Label(new global::UnityEngine.Rect(num * 0.411f, num2 * 0.385f, num * 0.177f, num2 * 0.19f), global::Boo.Lang.Runtime.RuntimeServices.op_Addition(global::Boo.Lang.Runtime.RuntimeServices.op_Addition(((global::PlayTimeGUI)GetComponent(typeof(global::PlayTimeGUI))).teamAScore, ":"), ((global::PlayTimeGUI)GetComponent(typeof(global::PlayTimeGUI))).teamBScore));
 	}
 
 	public virtual void ForfeitMenu()
 	{
-		float num = (float)global::UnityEngine.Screen.width * 0.54f;
-		float num2 = (float)global::UnityEngine.Screen.height * 0.38f;
+		float num = global::UnityEngine.Screen.width * 0.54f;
+		float num2 = global::UnityEngine.Screen.height * 0.38f;
 		global::UnityEngine.GUI.Button(new global::UnityEngine.Rect(num * 0.235f, 0f, num * 0.53f, num2 * 0.18f), "Forfeit Game");
 		global::UnityEngine.GUI.Label(new global::UnityEngine.Rect(num * 0.1f, num2 * 0.16f, num * 0.79f, num2 * 0.14f), "If you forfeit the game now, you will loose by");
 		global::UnityEngine.GUI.Label(new global::UnityEngine.Rect(num * 0.1f, num2 * 0.32f, num * 0.79f, num2 * 0.14f), "5-0");
@@ -744,7 +744,7 @@ public class CenterControll : global::UnityEngine.MonoBehaviour
 	{
 		if (s)
 		{
-			((global::PlayTimeGUI)((global::UnityEngine.Component)this).GetComponent(typeof(global::PlayTimeGUI))).PauseTimer();
+			((global::PlayTimeGUI)GetComponent(typeof(global::PlayTimeGUI))).PauseTimer();
 			freez = true;
 			// This assumes all ten outfield players exist. It fails if called before LoadPlayers
 			// fills the array.
@@ -761,7 +761,7 @@ public class CenterControll : global::UnityEngine.MonoBehaviour
 			// players stay disabled.
 			if (!penaltyShootOut)
 			{
-				((global::PlayTimeGUI)((global::UnityEngine.Component)this).GetComponent(typeof(global::PlayTimeGUI))).ResumeTimer();
+				((global::PlayTimeGUI)GetComponent(typeof(global::PlayTimeGUI))).ResumeTimer();
 				freez = false;
 				// During a penalty, only the striker is re-enabled, so the other players stay
 				// still.
@@ -976,7 +976,7 @@ public class CenterControll : global::UnityEngine.MonoBehaviour
 					catch (Exception ex)
 					{
 						tackleWon = false;
-						global::UnityEngine.Debug.Log((object)("Exception catched: " + ex));
+						global::UnityEngine.Debug.Log("Exception catched: " + ex);
 					}
 					if (tackleWon)
 					{
@@ -1002,31 +1002,30 @@ public class CenterControll : global::UnityEngine.MonoBehaviour
 	public virtual void SetPlayOn()
 	{
 		isPlayOn = true;
-		((global::CentralTeamAI)((global::UnityEngine.Component)this).GetComponent(typeof(global::CentralTeamAI))).SetTeamAIStart(true);
-		((global::CentralOppAI)((global::UnityEngine.Component)this).GetComponent(typeof(global::CentralOppAI))).SetTeamAIStart(true);
-		((global::PlayTimeGUI)((global::UnityEngine.Component)this).GetComponent(typeof(global::PlayTimeGUI))).StartTimer(teamA.GetCode(), teamB.GetCode());
+		((global::CentralTeamAI)GetComponent(typeof(global::CentralTeamAI))).SetTeamAIStart(true);
+		((global::CentralOppAI)GetComponent(typeof(global::CentralOppAI))).SetTeamAIStart(true);
+		((global::PlayTimeGUI)GetComponent(typeof(global::PlayTimeGUI))).StartTimer(teamA.GetCode(), teamB.GetCode());
 	}
 
 	public virtual global::System.Collections.IEnumerator ShowFlashWindow(global::FlashWindowType f)
 	{
-		global::FlashWindowType flashWindowType = f;
-		if (flashWindowType == global::FlashWindowType.Goal)
+		if (f == global::FlashWindowType.Goal)
 		{
 			flashWindow.texture = goalTexture;
 		}
-		else if (flashWindowType == global::FlashWindowType.Foul)
+		else if (f == global::FlashWindowType.Foul)
 		{
 			flashWindow.texture = foulTexture;
 		}
-		else if (flashWindowType == global::FlashWindowType.Penalty)
+		else if (f == global::FlashWindowType.Penalty)
 		{
 			flashWindow.texture = penaltyTexture;
 		}
-		else if (flashWindowType == global::FlashWindowType.HalfTime)
+		else if (f == global::FlashWindowType.HalfTime)
 		{
 			flashWindow.texture = halfTimeTexture;
 		}
-		else if (flashWindowType == global::FlashWindowType.FullTime)
+		else if (f == global::FlashWindowType.FullTime)
 		{
 			flashWindow.texture = fullTimeTexture;
 		}
@@ -1039,10 +1038,9 @@ public class CenterControll : global::UnityEngine.MonoBehaviour
 
 	public virtual void ResetPlayerPosition()
 	{
-		global::UnityEngine.Transform[] array = positions;
 		for (int i = 0; i < 10; i++)
 		{
-			players[i].transform.position = array[i].position;
+			players[i].transform.position = positions[i].position;
 		}
 	}
 
@@ -1059,7 +1057,7 @@ public class CenterControll : global::UnityEngine.MonoBehaviour
 		if (penalty_nextTurn)
 		{
 			penalty_nextTurn = false;
-			((global::PlayTimeGUI)((global::UnityEngine.Component)this).GetComponent(typeof(global::PlayTimeGUI))).ReoprtMissedPenalty(global::Side.UserSide);
+			((global::PlayTimeGUI)GetComponent(typeof(global::PlayTimeGUI))).ReoprtMissedPenalty(global::Side.UserSide);
 			StartCoroutine_Auto(GameOver());
 		}
 	}
@@ -1166,13 +1164,12 @@ public class CenterControll : global::UnityEngine.MonoBehaviour
 		}
 		global::System.Array array = parent.GetComponentsInChildren(typeof(global::UnityEngine.Transform));
 		int i = 0;
-		global::System.Array array2 = array;
-		int length = array2.Length;
+		int length = array.Length;
 		while (i < length)
 		{
-			if (((global::UnityEngine.Transform)array2.GetValue(i)).name == name)
+			if (((global::UnityEngine.Transform)array.GetValue(i)).name == name)
 			{
-				return (global::UnityEngine.Transform)array2.GetValue(i);
+				return (global::UnityEngine.Transform)array.GetValue(i);
 			}
 			i++;
 		}

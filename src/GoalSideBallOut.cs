@@ -54,14 +54,12 @@ public class GoalSideBallOut : MonoBehaviour {
 	/// true.
 	/// </summary>
 	public virtual IEnumerator BallOutsideField (){
-		bool  kz;
-		kz=true;
 		if(!flag1)
 		yield break;
 		flag1=false;
 		// event_switch is shared with other match events. If another event holds it, this call
 		// frees flag1 and leaves, so a later contact can try again.
-		if(CC.event_switch==kz){
+		if(CC.event_switch){
 			flag1=true;
 			yield break;
 		}

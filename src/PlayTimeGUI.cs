@@ -44,7 +44,7 @@ public class PlayTimeGUI : MonoBehaviour {
 			userPenalty[ctr]=-1;
 			aiPenalty[ctr]=-1;
 		}
-		cc=((CenterControll)(((Component)this).GetComponent(typeof(CenterControll))));
+		cc=((CenterControll)(GetComponent(typeof(CenterControll))));
 	}
 	
 	public virtual void WriteTeamNames ( string a , string b  ){
@@ -63,13 +63,13 @@ public class PlayTimeGUI : MonoBehaviour {
 		if(!(theTime<=120) && halfTime)
 		{
 			this.halfTime=false;
-			this.StartCoroutine(((Referee)((Component)this).GetComponent(typeof(Referee))).HalfTime());
+			this.StartCoroutine(((Referee)GetComponent(typeof(Referee))).HalfTime());
 			this.theTime=0;
 		}
 		if(!(theTime<=120) && !halfTime)
 		{
 			this.theTime=0;
-			this.StartCoroutine(((CenterControll)((Component)this).GetComponent(typeof(CenterControll))).GameOver());
+			this.StartCoroutine(((CenterControll)GetComponent(typeof(CenterControll))).GameOver());
 		}
 		score=teamA+" "+teamAScore.ToString()+":"+teamBScore.ToString()+" "+teamB;
 		// Counts down from 2100 shown seconds at 17.5 per real second. For example, theTime 60

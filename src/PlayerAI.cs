@@ -182,7 +182,6 @@ public class PlayerAI : MonoBehaviour
 	/// </summary>
 	public virtual void DoSoftTackle(GameObject p)
 	{
-		bool state=true;
 		if(sTackleSwitch2==false && ballOwner==null)
 			return;
 		sTackleSwitch2=false;
@@ -200,13 +199,13 @@ public class PlayerAI : MonoBehaviour
 				// A dribbling carrier whose attack skill beats this player's defense keeps the
 				// ball; every other outcome parents the ball to the tackler.
 				if(((OpponentAI)p2.GetComponent(typeof(OpponentAI))).player.GetAttackSkill()>((PlayerAI)p.GetComponent(typeof(PlayerAI))).player.GetDeffenseSkill() &&
-					((BallPhysics)ball.GetComponent(typeof(BallPhysics))).GetDribbleState()==state)
+					((BallPhysics)ball.GetComponent(typeof(BallPhysics))).GetDribbleState())
 				{
 					StartCoroutine(DisEngageSoftTackle(p,false));
 				}
 				else
 					if(((OpponentAI)p2.GetComponent(typeof(OpponentAI))).player.GetAttackSkill()==((PlayerAI)p.GetComponent(typeof(PlayerAI))).player.GetDeffenseSkill() &&
-					((BallPhysics)ball.GetComponent(typeof(BallPhysics))).GetDribbleState()==state && UnityEngine.Random.Range(1,2)==1)
+					((BallPhysics)ball.GetComponent(typeof(BallPhysics))).GetDribbleState() && UnityEngine.Random.Range(1,2)==1)
 				{
 					StartCoroutine(DisEngageSoftTackle(p,false));	
 					((BallPhysics)ball.GetComponent(typeof(BallPhysics))).SetParent(p.transform);
@@ -341,8 +340,7 @@ public class PlayerAI : MonoBehaviour
 	/// </summary>
 	public virtual void SetForceMove(Vector3 iTarget, bool state)
 	{
-		bool video_state=true;
-		if(state==video_state)
+		if(state)
 		{
 			target=new Vector2(iTarget.x,iTarget.z);
 			faultMove=true;

@@ -126,9 +126,7 @@ public class Referee : MonoBehaviour
 				
 				// event_switch blocks a second fault while one is being handled; it is cleared
 				// half a second after play resumes.
-				var dr = true; //(boolean)
-
-				if (GetComponent<CenterControll> ().event_switch == dr) {
+				if (GetComponent<CenterControll> ().event_switch) {
 						yield break;
 				} else {
 						GetComponent<CenterControll> ().event_switch = true;
@@ -154,16 +152,13 @@ public class Referee : MonoBehaviour
 
 						StartCoroutine (GetComponent<CenterControll> ().ShowFlashWindow (FlashWindowType.Penalty));
 						yield return new WaitForSeconds (2);
-						StartCoroutine (GetComponent<CenterControll> ().SetPenaltyPosition (attacker.tag.ToString ()));
+						StartCoroutine (GetComponent<CenterControll> ().SetPenaltyPosition (attacker.tag));
 						GetComponent<CenterControll> ().GamePause (false);
 				} else {
 						GetComponent<SoundManager> ().PlayFaultSound ();
 						
 						GetComponent<CenterControll> ().GamePause (true);
 						// jump down the defender forwards or backwards
-						var _distance = new Vector2 ();
-						var _magnitude = new float ();
-						var _direction = new Vector2 ();
 		
 						// The defender moves 6 units along z, forward for OppPlayer and back
 						// otherwise, clamped to -30..5; e.g. OppPlayer at z 2 ends at 5,

@@ -24,7 +24,7 @@ public class WorldCup
 		finalist = new int[2];
 		// Pool A uses slots 0 to 5 and pool B uses slots 6 to 11. The team id passed in is turned
 		// into a slot index, not stored as given.
-		int hehe = CreateGame();
+		CreateGame();
 		for(int i=0; i< 12;i++)
 			if(_Teams[i].GetTeamId()== id)
 			{
@@ -269,8 +269,6 @@ public class WorldCup
 	//return value indicated the state of WC (after)
 	public virtual WorldCupResult feedScore(int a, int b)
 	{
-		WorldCup tmpWc;
-		tmpWc=this;
 		// Only the pool days and the semifinal go through RefillDayScore. The final is recorded
 		// below in its own way.
 		if(cur_day < 6)
@@ -280,7 +278,7 @@ public class WorldCup
 		if(cur_day == 5)
 		{
 			SortTeam();
-			cur_status = tmpWc.EvaluateResult();
+			cur_status = EvaluateResult();
 		}
 
 		else if(cur_day == 6)
