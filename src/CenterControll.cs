@@ -554,17 +554,17 @@ public class CenterControll : global::UnityEngine.MonoBehaviour
 	/// </summary>
 	public virtual global::UnityEngine.GameObject FindDefender(global::Side side)
 	{
-		global::UnityEngine.GameObject gameObject = null;
+		global::UnityEngine.GameObject defender = null;
 		global::UnityEngine.GameObject result;
 		if (side == global::Side.UserSide)
 		{
-			gameObject = global::UnityEngine.GameObject.Find("UserDefense_L");
-			result = ((!(gameObject == null)) ? gameObject : global::UnityEngine.GameObject.Find("UserDefense"));
+			defender = global::UnityEngine.GameObject.Find("UserDefense_L");
+			result = ((!(defender == null)) ? defender : global::UnityEngine.GameObject.Find("UserDefense"));
 		}
 		else if (side == global::Side.ComputerSide)
 		{
-			gameObject = global::UnityEngine.GameObject.Find("ComputerDefense_L");
-			result = ((!(gameObject == null)) ? gameObject : global::UnityEngine.GameObject.Find("ComputerDefense"));
+			defender = global::UnityEngine.GameObject.Find("ComputerDefense_L");
+			result = ((!(defender == null)) ? defender : global::UnityEngine.GameObject.Find("ComputerDefense"));
 		}
 		else
 		{
@@ -695,44 +695,44 @@ public class CenterControll : global::UnityEngine.MonoBehaviour
 
 	public virtual void PauseMenu()
 	{
-		float num = global::UnityEngine.Screen.width * 0.54f;
-		float num2 = global::UnityEngine.Screen.height * 0.38f;
-		global::UnityEngine.GUI.Button(new global::UnityEngine.Rect(num * 0.235f, 0f, num * 0.53f, num2 * 0.18f), "Pause Menu");
-		global::UnityEngine.GUI.Label(new global::UnityEngine.Rect(num * 0.39f, num2 * 0.16f, num * 0.22f, num2 * 0.14f), ((global::PlayTimeGUI)GetComponent(typeof(global::PlayTimeGUI))).timeString);
+		float windowWidth = global::UnityEngine.Screen.width * 0.54f;
+		float windowHeight = global::UnityEngine.Screen.height * 0.38f;
+		global::UnityEngine.GUI.Button(new global::UnityEngine.Rect(windowWidth * 0.235f, 0f, windowWidth * 0.53f, windowHeight * 0.18f), "Pause Menu");
+		global::UnityEngine.GUI.Label(new global::UnityEngine.Rect(windowWidth * 0.39f, windowHeight * 0.16f, windowWidth * 0.22f, windowHeight * 0.14f), ((global::PlayTimeGUI)GetComponent(typeof(global::PlayTimeGUI))).timeString);
 		// This indexes countryFlags by the team's jersey ID, so the array must cover every ID.
-		global::UnityEngine.GUI.DrawTexture(new global::UnityEngine.Rect(num * 0.21f, num2 * 0.3f, num * 0.094f, num2 * 0.176f), countryFlags[teamA.GetJurseyID()]);
-		global::UnityEngine.GUI.DrawTexture(new global::UnityEngine.Rect(num * 0.71f, num2 * 0.3f, num * 0.094f, num2 * 0.176f), countryFlags[teamB.GetJurseyID()]);
-		if (global::UnityEngine.GUI.Button(new global::UnityEngine.Rect(num * 0.06f, num2 * 0.86f, num * 0.38f, num2 * 0.14f), "Resume"))
+		global::UnityEngine.GUI.DrawTexture(new global::UnityEngine.Rect(windowWidth * 0.21f, windowHeight * 0.3f, windowWidth * 0.094f, windowHeight * 0.176f), countryFlags[teamA.GetJurseyID()]);
+		global::UnityEngine.GUI.DrawTexture(new global::UnityEngine.Rect(windowWidth * 0.71f, windowHeight * 0.3f, windowWidth * 0.094f, windowHeight * 0.176f), countryFlags[teamB.GetJurseyID()]);
+		if (global::UnityEngine.GUI.Button(new global::UnityEngine.Rect(windowWidth * 0.06f, windowHeight * 0.86f, windowWidth * 0.38f, windowHeight * 0.14f), "Resume"))
 		{
 			GamePause(false);
 			gamePause = false;
 		}
-		if (global::UnityEngine.GUI.Button(new global::UnityEngine.Rect(num * 0.56f, num2 * 0.86f, num * 0.38f, num2 * 0.14f), "Forfeit Game"))
+		if (global::UnityEngine.GUI.Button(new global::UnityEngine.Rect(windowWidth * 0.56f, windowHeight * 0.86f, windowWidth * 0.38f, windowHeight * 0.14f), "Forfeit Game"))
 		{
 			forfeitConfirm = true;
 		}
 		global::UnityEngine.GUI.skin = menuSkin2;
-		global::UnityEngine.GUI.Label(new global::UnityEngine.Rect(num * 0.17f, num2 * 0.48f, num * 0.17f, num2 * 0.187f), teamA.GetCode());
-		global::UnityEngine.GUI.Label(new global::UnityEngine.Rect(num * 0.67f, num2 * 0.48f, num * 0.17f, num2 * 0.187f), teamB.GetCode());
-		global::UnityEngine.GUI.Label(new global::UnityEngine.Rect(num * 0.411f, num2 * 0.385f, num * 0.177f, num2 * 0.19f), global::Boo.Lang.Runtime.RuntimeServices.op_Addition(global::Boo.Lang.Runtime.RuntimeServices.op_Addition(((global::PlayTimeGUI)GetComponent(typeof(global::PlayTimeGUI))).teamAScore, ":"), ((global::PlayTimeGUI)GetComponent(typeof(global::PlayTimeGUI))).teamBScore));
+		global::UnityEngine.GUI.Label(new global::UnityEngine.Rect(windowWidth * 0.17f, windowHeight * 0.48f, windowWidth * 0.17f, windowHeight * 0.187f), teamA.GetCode());
+		global::UnityEngine.GUI.Label(new global::UnityEngine.Rect(windowWidth * 0.67f, windowHeight * 0.48f, windowWidth * 0.17f, windowHeight * 0.187f), teamB.GetCode());
+		global::UnityEngine.GUI.Label(new global::UnityEngine.Rect(windowWidth * 0.411f, windowHeight * 0.385f, windowWidth * 0.177f, windowHeight * 0.19f), global::Boo.Lang.Runtime.RuntimeServices.op_Addition(global::Boo.Lang.Runtime.RuntimeServices.op_Addition(((global::PlayTimeGUI)GetComponent(typeof(global::PlayTimeGUI))).teamAScore, ":"), ((global::PlayTimeGUI)GetComponent(typeof(global::PlayTimeGUI))).teamBScore));
 	}
 
 	public virtual void ForfeitMenu()
 	{
-		float num = global::UnityEngine.Screen.width * 0.54f;
-		float num2 = global::UnityEngine.Screen.height * 0.38f;
-		global::UnityEngine.GUI.Button(new global::UnityEngine.Rect(num * 0.235f, 0f, num * 0.53f, num2 * 0.18f), "Forfeit Game");
-		global::UnityEngine.GUI.Label(new global::UnityEngine.Rect(num * 0.1f, num2 * 0.16f, num * 0.79f, num2 * 0.14f), "If you forfeit the game now, you will loose by");
-		global::UnityEngine.GUI.Label(new global::UnityEngine.Rect(num * 0.1f, num2 * 0.32f, num * 0.79f, num2 * 0.14f), "5-0");
-		global::UnityEngine.GUI.Label(new global::UnityEngine.Rect(num * 0.1f, num2 * 0.62f, num * 0.79f, num2 * 0.14f), "Sure Want to Exit?");
+		float windowWidth = global::UnityEngine.Screen.width * 0.54f;
+		float windowHeight = global::UnityEngine.Screen.height * 0.38f;
+		global::UnityEngine.GUI.Button(new global::UnityEngine.Rect(windowWidth * 0.235f, 0f, windowWidth * 0.53f, windowHeight * 0.18f), "Forfeit Game");
+		global::UnityEngine.GUI.Label(new global::UnityEngine.Rect(windowWidth * 0.1f, windowHeight * 0.16f, windowWidth * 0.79f, windowHeight * 0.14f), "If you forfeit the game now, you will loose by");
+		global::UnityEngine.GUI.Label(new global::UnityEngine.Rect(windowWidth * 0.1f, windowHeight * 0.32f, windowWidth * 0.79f, windowHeight * 0.14f), "5-0");
+		global::UnityEngine.GUI.Label(new global::UnityEngine.Rect(windowWidth * 0.1f, windowHeight * 0.62f, windowWidth * 0.79f, windowHeight * 0.14f), "Sure Want to Exit?");
 		// A forfeit records a 0–5 loss for the user's team before returning to the menu scene.
-		if (global::UnityEngine.GUI.Button(new global::UnityEngine.Rect(num * 0.06f, num2 * 0.86f, num * 0.38f, num2 * 0.14f), "Yes"))
+		if (global::UnityEngine.GUI.Button(new global::UnityEngine.Rect(windowWidth * 0.06f, windowHeight * 0.86f, windowWidth * 0.38f, windowHeight * 0.14f), "Yes"))
 		{
 			messanger.teamA_Score = 0;
 			messanger.teamB_Score = 5;
 			global::UnityEngine.Application.LoadLevel("GameToGUI");
 		}
-		if (global::UnityEngine.GUI.Button(new global::UnityEngine.Rect(num * 0.56f, num2 * 0.86f, num * 0.38f, num2 * 0.14f), "No"))
+		if (global::UnityEngine.GUI.Button(new global::UnityEngine.Rect(windowWidth * 0.56f, windowHeight * 0.86f, windowWidth * 0.38f, windowHeight * 0.14f), "No"))
 		{
 			GamePause(false);
 			gamePause = false;
@@ -789,24 +789,24 @@ public class CenterControll : global::UnityEngine.MonoBehaviour
 	public virtual void SwitchPlayer(global::UnityEngine.GameObject who)
 	{
 		((global::PlayerController)cur_player.GetComponent(typeof(global::PlayerController))).isAIon = true;
-		global::UnityEngine.GameObject gameObject = null;
-		gameObject = cur_player.transform.FindChild("Character2/CTRL_GRP/global_CTRL/shadow_character2").gameObject;
-		global::UnityEngine.Color col = gameObject.renderer.material.color;
+		global::UnityEngine.GameObject oldRing = null;
+		oldRing = cur_player.transform.FindChild("Character2/CTRL_GRP/global_CTRL/shadow_character2").gameObject;
+		global::UnityEngine.Color col = oldRing.renderer.material.color;
 		col.a = 0f;
-		gameObject.renderer.material.color = col;
+		oldRing.renderer.material.color = col;
 		// The old ring's blue channel is set by whether that player holds the ball, before it is
 		// hidden.
-		if (theBall.transform.root.gameObject == gameObject.transform.root.gameObject)
+		if (theBall.transform.root.gameObject == oldRing.transform.root.gameObject)
 		{
-			col = gameObject.renderer.material.color;
+			col = oldRing.renderer.material.color;
 			col.b = 0f;
-			gameObject.renderer.material.color = col;
+			oldRing.renderer.material.color = col;
 		}
 		else
 		{
-			col = gameObject.renderer.material.color;
+			col = oldRing.renderer.material.color;
 			col.b = 1f;
-			gameObject.renderer.material.color = col;
+			oldRing.renderer.material.color = col;
 		}
 		((global::PlayerController)who.GetComponent(typeof(global::PlayerController))).isAIon = false;
 		((global::CameraScript)Gcamera.GetComponent(typeof(global::CameraScript))).target = who.transform;

@@ -21,7 +21,7 @@ public class FiledSideBallOut : MonoBehaviour
 
 	private GameObject[] players;
 
-	private bool flag1 = true;
+	private bool eventFlag = true;
 
 	public	virtual	void	Start()
 	{
@@ -41,8 +41,8 @@ public class FiledSideBallOut : MonoBehaviour
 	}
 
 	/// <summary>
-	/// This fires on every physics step while the ball stays inside, so coroutines pile up; flag1
-	/// and CC.event_switch let only one run proceed.
+	/// This fires on every physics step while the ball stays inside, so coroutines pile up;
+	/// eventFlag and CC.event_switch let only one run proceed.
 	/// </summary>
 	public virtual void OnTriggerStay( Collider colider )
 	{
@@ -85,17 +85,17 @@ public class FiledSideBallOut : MonoBehaviour
 	public	IEnumerator	BallOutsideField()
 	{
 		//if event flag is OFF, stop event
-		if ( !flag1 ) {
+		if ( !eventFlag ) {
 			yield break;
 		}
 
 		//event flag off
-		flag1 = false;
+		eventFlag = false;
 
-		// Another event holds the switch, so flag1 is restored to let a later attempt (see
+		// Another event holds the switch, so eventFlag is restored to let a later attempt (see
 		// AutoExecution) run.
 		if ( CC.event_switch == true ) {
-			flag1 = true;
+			eventFlag = true;
 			yield break;
 		}
 
@@ -118,7 +118,7 @@ public class FiledSideBallOut : MonoBehaviour
 			CC.event_switch = false;
 
 			//event flag on, event start
-			flag1 = true;
+			eventFlag = true;
 
 			yield break;
 		}
@@ -179,11 +179,11 @@ public class FiledSideBallOut : MonoBehaviour
 		CC.GamePause(false);
 		yield return new WaitForSeconds(1);
 
-		// Cleared one second after play resumes, then flag1 reopens the event.
+		// Cleared one second after play resumes, then eventFlag reopens the event.
 		CC.event_switch = false;
 
 		//event flag on, event start
-		flag1 = true;
+		eventFlag = true;
 	}
 
 	public	virtual	GameObject	GetNearestPlayer( string teamtag )

@@ -151,13 +151,13 @@ public class GoalKeeperAI : MonoBehaviour
         CC.event_switch = true;
         //'check whether there is a attacker player, if there then get his skill score and perform the animation of collide and change the parent of ball from player to null
 
-        Transform defender = null;
+        Transform shooter = null;
         // A ball that still has a parent was shot while held, so the shooter's skill is read from
         // its root, by tag. Otherwise it comes from the last holder recorded by BallPhysics.
         if (theBall.transform.parent)
         {
-            defender = theBall.transform.parent.root;
-            if (defender.tag == "TeamPlayer")
+            shooter = theBall.transform.parent.root;
+            if (shooter.tag == "TeamPlayer")
                 attackerSkill = ((PlayerAI)theBall.transform.parent.root.GetComponent(typeof(PlayerAI))).player.GetAttackSkill();
             else
                 attackerSkill = ((OpponentAI)theBall.transform.parent.root.GetComponent(typeof(OpponentAI))).player.GetAttackSkill();
@@ -171,31 +171,31 @@ public class GoalKeeperAI : MonoBehaviour
             StartCoroutine(((BallPhysics)theBall.GetComponent(typeof(BallPhysics))).SetBall(false));
             attackerSkill = ((BallPhysics)theBall.GetComponent(typeof(BallPhysics))).GetLastParentAttackSkill();
 
-            defender = ((BallPhysics)theBall.GetComponent(typeof(BallPhysics))).GetLastParent();
+            shooter = ((BallPhysics)theBall.GetComponent(typeof(BallPhysics))).GetLastParent();
         }
 
         // Angle between the shooter's and the keeper's forward directions, from 0 to 180 degrees.
         // Together with the side of the post, it tells which way the shot goes.
-        float temp = Vector3.Angle(defender.transform.TransformDirection(new Vector3(0, 0, 1)), transform.TransformDirection(new Vector3(0, 0, 1)));
-        distance = defender.transform.position.x - myPost.position.x;
+        float facingAngle = Vector3.Angle(shooter.transform.TransformDirection(new Vector3(0, 0, 1)), transform.TransformDirection(new Vector3(0, 0, 1)));
+        distance = shooter.transform.position.x - myPost.position.x;
         //wheter it is in penalty shoot mode and the my team is user team
         if (isPenalty == true && mySide == Side.UserSide)
         {
             // The save only counts when the keeper moved in the direction that matches the
             // shooter's side and facing. Any other combination, including h_input of 0, is a goal.
-            if ((distance >= 0) && (temp <= 30) && (h_input < 0))
+            if ((distance >= 0) && (facingAngle <= 30) && (h_input < 0))
             {
                 defended = true;
             }
-            else if ((distance >= 0) && (temp > 30) && (h_input > 0))
+            else if ((distance >= 0) && (facingAngle > 30) && (h_input > 0))
             {
                 defended = true;
             }
-            else if ((distance < 0) && (temp > 30) && (h_input < 0))
+            else if ((distance < 0) && (facingAngle > 30) && (h_input < 0))
             {
                 defended = true;
             }
-            else if ((distance < 0) && (temp <= 30) && (h_input > 0))
+            else if ((distance < 0) && (facingAngle <= 30) && (h_input > 0))
             {
                 defended = true;
             }
@@ -211,9 +211,9 @@ public class GoalKeeperAI : MonoBehaviour
         {
             // Outside user penalties the keeper always dives and defended is always true, so only
             // the dice can let the goal in.
-            if ((distance >= 0) && (temp >= 30)) StartCoroutine(DefendLeft());
-            else if ((distance >= 0) && (temp < 30)) StartCoroutine(DefendRight());
-            else if ((distance < 0) && (temp < 30)) StartCoroutine(DefendLeft());
+            if ((distance >= 0) && (facingAngle >= 30)) StartCoroutine(DefendLeft());
+            else if ((distance >= 0) && (facingAngle < 30)) StartCoroutine(DefendRight());
+            else if ((distance < 0) && (facingAngle < 30)) StartCoroutine(DefendLeft());
             else StartCoroutine(DefendRight());
             defended = true;
             Debug.Log("saving from here");

@@ -19,7 +19,7 @@ public class GoalSideBallOut : MonoBehaviour {
 	private CenterControll CC;
 	private string lastBallParentTag;
 	private GameObject[] players;
-	private bool flag1=true;
+	private bool eventFlag=true;
 
 	public virtual void Start (){
 		Gcamera =((CameraScript)(GameObject.Find("Main Camera").GetComponent(typeof(CameraScript))));
@@ -49,18 +49,18 @@ public class GoalSideBallOut : MonoBehaviour {
 		}
 	
 	/// <summary>
-	/// OnTriggerStay fires on every physics step while the ball overlaps, so flag1 stops this from
-	/// running more than once at a time. Every path that gets past the checks sets flag1 back to
-	/// true.
+	/// OnTriggerStay fires on every physics step while the ball overlaps, so eventFlag stops this
+	/// from running more than once at a time. Every path that gets past the checks sets eventFlag
+	/// back to true.
 	/// </summary>
 	public virtual IEnumerator BallOutsideField (){
-		if(!flag1)
+		if(!eventFlag)
 		yield break;
-		flag1=false;
+		eventFlag=false;
 		// event_switch is shared with other match events. If another event holds it, this call
-		// frees flag1 and leaves, so a later contact can try again.
+		// frees eventFlag and leaves, so a later contact can try again.
 		if(CC.event_switch){
-			flag1=true;
+			eventFlag=true;
 			yield break;
 		}
 		CC.event_switch=true;
@@ -80,7 +80,7 @@ public class GoalSideBallOut : MonoBehaviour {
 			CC.TurnOffPenalty_Basic();
 			yield return new WaitForSeconds(1);
 			CC.event_switch=false;
-			flag1=true;
+			eventFlag=true;
 			yield break;
 		}
 		players=CC.players;
@@ -110,16 +110,16 @@ public class GoalSideBallOut : MonoBehaviour {
 		if((side==Side.UserSideLeft || side==Side.UserSideRight) && lastBallParentTag!="TeamPlayer")
 		{
 			nearestPlayer=this.FindDefender(side);
-			Vector2 temp=((PlayerAI)nearestPlayer.GetComponent(typeof(PlayerAI))).GetCenterPoint();
-			pos=new Vector3(temp.x,0.9f,temp.y);
+			Vector2 centerPoint=((PlayerAI)nearestPlayer.GetComponent(typeof(PlayerAI))).GetCenterPoint();
+			pos=new Vector3(centerPoint.x,0.9f,centerPoint.y);
 			CC.ResetPlayerPosition();
 		}
 		else
 		if((side==Side.ComputerSideLeft || side==Side.ComputerSideRight) && lastBallParentTag!="OppPlayer")
 		{
 			nearestPlayer=this.FindDefender(side);
-			Vector2 temp=((OpponentAI)nearestPlayer.GetComponent(typeof(OpponentAI))).GetCenterPoint();
-			pos=new Vector3(temp.x,0.9f,temp.y);
+			Vector2 centerPoint=((OpponentAI)nearestPlayer.GetComponent(typeof(OpponentAI))).GetCenterPoint();
+			pos=new Vector3(centerPoint.x,0.9f,centerPoint.y);
 			CC.ResetPlayerPosition();
 		}
 		else
@@ -181,7 +181,7 @@ public class GoalSideBallOut : MonoBehaviour {
 		((BallPhysics)(ball.GetComponent(typeof(BallPhysics)))).SetParent(nearestPlayer.transform);
 		CC.GamePause(false);
 		CC.event_switch=false;
-		flag1=true;
+		eventFlag=true;
 		}
 	
 	/// <summary>
@@ -279,14 +279,14 @@ public class GoalSideBallOut : MonoBehaviour {
 		float distance=0;
 		int index=0;
 		float distMin=100000;
-		int status;
-		status=0;
+		int start;
+		start=0;
 		if(teamtag=="OppPlayer")
-			status=5;
+			start=5;
 		else
-			status=0;
+			start=0;
 		// players holds slots 0-4 and 5-9. The "OppPlayer" tag scans the second group.
-		for(int i=status;i<(status+5);i++)
+		for(int i=start;i<(start+5);i++)
 		{
 			if(players[i])
 			Debug.Log("got");

@@ -22,7 +22,7 @@ public class OpponentAI : MonoBehaviour
     bool workingFlag = true;
     PlayerController playerController;
     Transform ballOwner;
-    bool switch1 = true;
+    bool tackleSwitch = true;
     bool sTackleSwitch1 = false;
     bool sTackleSwitch2 = true;
     internal bool hasShooted = true;
@@ -155,8 +155,8 @@ public class OpponentAI : MonoBehaviour
         else
             Move();
 
-        // Update starts a new coroutine every frame, and switch1 lets only one tackle attempt run
-        // at a time.
+        // Update starts a new coroutine every frame, and tackleSwitch lets only one tackle attempt
+        // run at a time.
         StartCoroutine(DefensivePlay());
 
         if (((BallPhysics)ball.GetComponent(typeof(BallPhysics))).GetShootingState() == true)
@@ -184,11 +184,11 @@ public class OpponentAI : MonoBehaviour
     {
 
         Transform ballOwner = this.ballOwner;
-        // switch1 is cleared for the whole attempt, including the waits, and set back only at the
-        // end, so later coroutines started during the waits do nothing.
-        if (switch1 == true)
+        // tackleSwitch is cleared for the whole attempt, including the waits, and set back only at
+        // the end, so later coroutines started during the waits do nothing.
+        if (tackleSwitch == true)
         {
-            switch1 = false;
+            tackleSwitch = false;
             if (ballOwner != null && ballOwner.tag == "TeamPlayer")
             {
                 float distance = Mathf.Abs(Vector3.Distance(ball.transform.position, this.transform.position));
@@ -253,7 +253,7 @@ public class OpponentAI : MonoBehaviour
                     ((PlayerController)GetComponent(typeof(PlayerController))).SoftTackleOff();
                 }
             }
-            switch1 = true;
+            tackleSwitch = true;
         }
     }
     virtual public void Move()

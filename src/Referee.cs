@@ -23,7 +23,7 @@ public class Referee : MonoBehaviour
 		private GameObject[] players;
 		
 		private Vector3 pos;
-		private bool flag1=true;
+		private bool firstBallOut=true;
 		
 		// Use this for initialization
 		public void Start ()
@@ -49,11 +49,11 @@ public class Referee : MonoBehaviour
 			// The pitch lies on the XZ plane, so world z becomes the rect's y and the ball's
 			// height is ignored.
 			ballpos=new Vector2(ball.transform.position.x,ball.transform.position.z);
-			// flag1 latches after the first exit and nothing in this class sets it back, so pos
-			// only ever keeps that first position.
-			if(!fRect.Contains(ballpos)&&flag1)
+			// firstBallOut latches after the first exit and nothing in this class sets it back, so
+			// pos only ever keeps that first position.
+			if(!fRect.Contains(ballpos)&&firstBallOut)
 			{
-				flag1=false;
+				firstBallOut=false;
 				pos=ball.transform.position;
 			}
 		}
